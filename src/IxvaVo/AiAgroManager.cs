@@ -1,0 +1,19 @@
+using UnityEngine;
+
+namespace IxvaVo{
+
+    public class AiAgroManager : MonoBehaviour
+    {
+        public static AiAgroManager ManagerScript;
+
+        void OnEnable(){
+            if( ManagerScript == null){
+                ManagerScript = this;
+            }else{
+                Destroy(ManagerScript);
+            }
+
+            
+        }
+    }
+}

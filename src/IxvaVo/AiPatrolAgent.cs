@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace IxvaVo {
+
+    public class AiPatrolAgent : MonoBehaviour {
+    }
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace IxvaVo {
+
+    public class DialoguePanel_GameObjectContainer : MonoBehaviour {
+
+        public static DialoguePanel_GameObjectContainer _Script;
+
+        public GameObject DialoguePanel_1;
+
+        public Text DialoguePanel_1_SpaceBarText;
+
+
+
+
+        void OnEnable(){
+            if (_Script == null) {
+                _Script = this;
+            } else {
+                Destroy(_Script);
+            }
+        }
+
+        void Start(){
+            
+        }
+
+        public void Disable_DialoguePanel_1(){
+            DialoguePanel_1.SetActive(false);
+        }
+        
+        public void Enable_DialoguePanel_1(){
+            DialoguePanel_1.SetActive(true);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+namespace IxvaVo
+{
+    public interface IDamagable
+    {
+        public void TakeDamage(float amount);
+    }
+}

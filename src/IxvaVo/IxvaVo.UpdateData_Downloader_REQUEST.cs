@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace IxvaVo
+{
+    [System.Serializable]
+    public class DATA_Download_REQUEST
+    {
+        public string event_name;
+        public string entity_ID;
+        public string data_type;
+    }
+}

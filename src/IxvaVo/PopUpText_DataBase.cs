@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace IxvaVo
+{
+    public class PopUpText_DataBase : MonoBehaviour
+    {
+        void Update()
+        {
+            
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace IxvaVo.Prototype
+{
+    public static class ExtensionMethodExample
+    {
+        public static string Test(string inputstring)
+        {
+            return inputstring + "hi";
+        }
+    }
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace IxvaVo
+{
+    public class User_Data_Unpacker: MonoBehaviour
+    {
+
+    }
+}

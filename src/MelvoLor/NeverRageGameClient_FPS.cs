@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace MelvoLor
+{
+    public enum NeverRageGameClient_FPS
+    {
+       SixtyFPS,  ThirtyFPS
+    }
+
+}

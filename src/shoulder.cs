@@ -1,0 +1,11 @@
+using IxvaVo;
+
+[System.Serializable]
+public struct Shoulder {
+
+    //physical damage resistance to flesh  
+
+    //the damage toleration of this character in terms of physical attack
+    private Armor_Equipment_Template_Class Armor_Equipment;
+
+}
