@@ -1,5 +1,5 @@
 using System;
-using static MelvoLor.Utility;
+using MelvoLor.Utility;
 using UnityEngine;
 
 namespace IxvaVo

@@ -1,5 +1,5 @@
 using UnityEngine;
-using static MelvoLor.Utility;
+using MelvoLor.Utility;
 
 namespace IxvaVo
 {

@@ -3,7 +3,7 @@ using MelvoLor;
 using UnityEngine;
 using UnityEngine.UI;
 using static MelvoLor.Dratelin_Net;
-using static MelvoLor.Utility;
+using MelvoLor.Utility;
 namespace IxvaVo
 {
     [RequireComponent(typeof(Entity))]

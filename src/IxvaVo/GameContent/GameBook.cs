@@ -1,9 +1,7 @@
 using MelvoLor;
 using System;
 using System.Collections.Generic;
-using Thespian_Interactions;
 using UnityEngine;
-using Logic = Thespian_Interactions.Logic;
 
 namespace IxvaVo.GameContent
 {
@@ -30,7 +28,7 @@ namespace IxvaVo.GameContent
 
         public void Update()
         {
-            if(QuestGiverNPCID != string.Empty && GameWorld._Script != null && SpawnManager._Script != null)
+            if(!string.IsNullOrEmpty(QuestGiverNPCID) && GameWorld._Script != null && SpawnManager._Script != null)
             {
                 Debug.Log(QuestGiverNPCID + "Ready to give quest");
             }

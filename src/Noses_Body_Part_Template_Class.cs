@@ -2,7 +2,7 @@ using UnityEngine;
 
 
 [System.Serializable]
-public struct NOSE
+public struct Noses_Body_Part_Template_Class
     {
     public Cosmetic_Equipment_Constructor_Class Cosmetic_Equipment;
 

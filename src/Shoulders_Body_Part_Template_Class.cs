@@ -1,7 +1,7 @@
 using IxvaVo;
 
 [System.Serializable]
-public struct Shoulder {
+public struct Shoulders_Body_Part_Template_Class {
 
     //physical damage resistance to flesh  
 

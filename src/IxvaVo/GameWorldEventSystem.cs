@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace IxvaVo
+{
+    public class GameWorldEventSystem : MonoBehaviour
+    {
+    }
+}
