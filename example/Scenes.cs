@@ -86,7 +86,7 @@ namespace Example
             var net = Make("Dratelin_Net").AddComponent<Dratelin_Net>();
             net.serverList.REGIONAL_Address_And_Port.localAddress = address;
             net.serverList.REGIONAL_Address_And_Port.Default_Port = port;
-            Make("Dratelin_Net_Udp_Authenticator").AddComponent<Dratelin_Net_Udp_Authenticator>();
+            net.gameObject.AddComponent<Dratelin_Net_Udp_Authenticator>();
 
             Transform canvas = Ui<Canvas>("LoginCanvas", null).transform;
             var name = Ui<InputField>("UserName", canvas);

@@ -278,6 +278,7 @@ namespace IxvaVo
                 livingEntityDataBase.Character.GameWorld_Location.BODY_LOCATION.rotation.y = e.data()["USER_CHARACTER_GAMEWORLD_LOCATION_BODY_LOCATION"]["ROTATION"]["y"].f;
                 livingEntityDataBase.Character.GameWorld_Location.BODY_LOCATION.rotation.z = e.data()["USER_CHARACTER_GAMEWORLD_LOCATION_BODY_LOCATION"]["ROTATION"]["z"].f;
 
+                LoginClient._Script._Entity.IdentityData.Character.GameWorld_Location = livingEntityDataBase.Character.GameWorld_Location;
                 isBody_Location_Loaded = true;
                 Debug.Log("Body_Location received ==>"+ e.data()["USER_CHARACTER_GAMEWORLD_LOCATION_BODY_LOCATION"]["POSITION"].str);
                 RequestUserDocument_Character_Identity();

@@ -43,6 +43,11 @@ namespace UnityEngine
         {
             SynchronizationContext.SetSynchronizationContext(context);
             context.Clear();
+            foreach (GameObject go in objects)
+            {
+                go.destroyed = true;
+                go.components.ForEach(c => c.destroyed = true);
+            }
             objects.Clear(); behaviours.Clear(); destroyQueue.Clear(); pendingAwake.Clear(); touching.Clear();
             sceneBuilders.Clear(); sceneToLoad = null; ActiveScene = ""; Quitting = false;
             Time.time = 0; Time.frameCount = 0; fixedTime = 0;
