@@ -131,6 +131,7 @@ namespace Example
         {
             var user = new GameObject("GlobalUser");
             user.AddComponent<GlobalUser>();
+            user.GetComponent<Entity>().IdentityData.Preferences._Mouse_Input_Preferences.MOUSE_X_Y_SENSITIVITY = new Vector2(2, 2);
             user.AddComponent<CharacterController>();
             user.AddComponent<Barbarian_Class>().BARBARIAN_CLASS_DATA = barbarianClass;
             user.AddComponent<Fighter_Class>();
@@ -141,7 +142,7 @@ namespace Example
             Make("LeftToes", model.transform);
             Make("Aim", user.transform, new Vector3(0, 1.4f, 0)).AddComponent<Aim>();
             Make("cameraLookTarget", user.transform, new Vector3(0, 1.5f, 0));
-            Make("ShadowPlayParameter", user.transform).AddComponent<Entity_GamePlay_Parameter>();
+            Make("ShadowPlayParameter", user.transform, new Vector3(0, 0, -1)).AddComponent<Entity_GamePlay_Parameter>();
             Make("MiniHealthCanvas", user.transform, new Vector3(0, 2, 0)).AddComponent<MiniHealthCanvas>();
             return user;
         }

@@ -68,6 +68,8 @@ public class DratelinNet_Listener_Transform_Component : MonoBehaviour
         };
 
         RunAsynUpdates = true;
+        Run_Aync_GlobalUser_Update();
+        Run_Aync_DeviceUser_Update();
     }
     /// <summary>
     /// While the server is silent (client_FPS is 0) and the head shadow packet has inputs, this

@@ -19,6 +19,7 @@ namespace GameClient.Tests
 
         protected Online()
         {
+            ThreadPool.SetMinThreads(16, 16);
             Environment.SetEnvironmentVariable("PLAYERPREFS_DIR", PrefsFolder);
             Server = new GameServerHost(Path.Combine(AppContext.BaseDirectory, "gamedata.json"), 0);
             Server.Start();

@@ -131,12 +131,19 @@ namespace GameClient.Tests
             Assert.Equal(new Vector3(-4, 0, 8), bromObject.transform.position);
             Assert.False(User("u-brom-0002").isDeviceUser);
 
+            // The server's snapshots move it.
+            brom.Move(new Vector3(-4, 0, 9), new Vector3(-4, 0, 10), new Vector3(-4, 0, 11), new Vector3(-3, 0, 11));
+            RunUntil(() => bromObject.transform.position == new Vector3(-3, 0, 11), 5);
+
             brom.Close();
-            RunUntil(() => !bromObject.activeSelf);
+            var users = GameWorld._Script.DataBase.GameWorld_UsersEntities_Dictionary;
+            RunUntil(() => !bromObject.activeSelf && !users.ContainsKey("u-brom-0002"), 5);
             Assert.Contains(bromObject, SpawnManager._Script.GameObjectsDataBaseTemplate.globalUserPrefab_SpawnPool);
 
             brom = new OtherClient(Server.Port, "Brom", "brom@example.com", "shield456");
-            RunUntil(() => bromObject.activeSelf && bromObject.name == "Brom");
+            RunUntil(() => users.ContainsKey("u-brom-0002"), 5);
+            Assert.Same(bromObject, User("u-brom-0002").gameObject);
+            Assert.True(bromObject.activeSelf && User("u-brom-0002").isConnected);
             Assert.Empty(SpawnManager._Script.GameObjectsDataBaseTemplate.globalUserPrefab_SpawnPool);
             brom.Close();
         }

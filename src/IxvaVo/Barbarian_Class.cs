@@ -27,10 +27,13 @@ namespace IxvaVo
 
         public DratelinNet_UDP_GlobalUserInput_Packet _Get_Current_Abilities_From_KeyBoard_InPut(DratelinNet_UDP_GlobalUserInput_Packet input)
         {
+            rage.Update();
+
             //ability 1-Rage
             if (Input.GetKeyDown(BARBARIAN_CLASS_DATA.Abilities[0].Click("Rage")) && !Input.GetKey(KeyCode.LeftShift))
             {
                 input.abilities[0] = 1f;
+                Rage();
                 Debug.Log("Rage!");
                 return input;
             }

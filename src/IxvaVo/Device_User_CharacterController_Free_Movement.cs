@@ -53,7 +53,7 @@ namespace IxvaVo {
 				return;
 			}
 			inputDirection = normalized_Keyboard_HorizontalVertical_Input;
-			Movement_Speed = thisGlobalUser.device_User_KeyBoard_Mouse_Input.LeftShift_Press ?  runSpeed : walkSpeed * inputDirection.magnitude ;
+			Movement_Speed = (thisGlobalUser.device_User_KeyBoard_Mouse_Input.LeftShift_Press ?  runSpeed : walkSpeed) * inputDirection.magnitude ;
 
 			current_Speed = Mathf.SmoothDamp(current_Speed, Movement_Speed, ref speedVelocity_Ref, accelerationTime );
 			//also apply some gravity

@@ -44,6 +44,7 @@ namespace IxvaVo
 
 			KeyBoard_horizontal_input_mag = Input.GetAxis ("Horizontal");
 			KeyBoard_vertical_input_mag = Input.GetAxis ("Vertical");
+			Raw_Keyboard_HorizontalVertical_Input = new Vector2 (Input.GetAxisRaw ("Horizontal"), Input.GetAxisRaw ("Vertical"));
 			float tMouseInputX = Input.GetAxisRaw ("Mouse X");
 			float tMouseInputY = Input.GetAxisRaw ("Mouse Y");
 

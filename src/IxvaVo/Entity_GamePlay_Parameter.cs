@@ -43,6 +43,7 @@ namespace IxvaVo {
             startPosition = transform.position;
 
             RunAsynUpdates = true;
+            Run_Aync_Update();
 
         }
 

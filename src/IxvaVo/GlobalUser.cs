@@ -161,12 +161,18 @@ namespace IxvaVo
                     Get_DeviceUser_Keyboard_Input_FPS();
 
                 device_User_KeyBoard_Mouse_Input.Update_Device_User_Input();
+
+                _Aim._Update();
+
+                if (_Entity.IdentityData.Character.Identity.CLASS == GameClassName.Fighter)
+                    _Fighter_Class._Update();
             }
 
             else if (isSpawn_Completed && !isDeviceUser)
             {
                 if (isConnected)
                 {
+                    _Entity._Network_Listener.Run_GlobalUser_Network_SnapShot_Update();
                 }
             }
         }

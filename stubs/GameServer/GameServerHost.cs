@@ -38,8 +38,8 @@ namespace GameServer
             tcp.Start();
             Port = ((IPEndPoint)tcp.LocalEndpoint).Port;
             udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, Port));
-            Task.Run(AcceptLoop);
-            Task.Run(UdpLoop);
+            Task.Factory.StartNew(AcceptLoop, TaskCreationOptions.LongRunning);
+            Task.Factory.StartNew(UdpLoop, TaskCreationOptions.LongRunning);
             Console.WriteLine($"listening on 127.0.0.1:{Port} (tcp and udp)");
         }
 
@@ -89,7 +89,7 @@ namespace GameServer
                         sessions.Add(s);
                     }
                     Console.WriteLine("tcp connection from " + client.Client.RemoteEndPoint);
-                    Task.Run(() => ReadLoop(s));
+                    Task.Factory.StartNew(() => ReadLoop(s), TaskCreationOptions.LongRunning);
                 }
             }
             catch (SocketException) { }
