@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -14,6 +15,7 @@ namespace GameClient.Tests
 
         protected Frames()
         {
+            ThreadPool.SetMinThreads(16, 16);
             EngineHost.Reset();
             EngineHost.RealTime = false;
             Application.logMessageReceived += Record;
@@ -30,6 +32,30 @@ namespace GameClient.Tests
             EngineHost.Build(() => { component = new GameObject(name).AddComponent<T>(); setUp?.Invoke(component); });
             return component;
         }
+
+        // The world scene alone, as the example starts it offline.
+        protected static IxvaVo.GlobalUser StartOffline()
+        {
+            Example.Scenes.Register("127.0.0.1", 0);
+            EngineHost.LoadFirstScene(Example.Scenes.World);
+            EngineHost.RunFrames(2);
+            return EngineHost.Find("Offline_Player").GetComponent<IxvaVo.GlobalUser>();
+        }
+
+        // Runs frames, a millisecond apart so the network keeps up, until the condition holds.
+        protected static void RunUntil(Func<bool> condition, float gameSeconds = 60)
+        {
+            float end = Time.time + gameSeconds;
+            while (!condition())
+            {
+                if (Time.time > end) throw new TimeoutException("not reached in " + gameSeconds + " game seconds");
+                EngineHost.RunFrame();
+                Thread.Sleep(1);
+            }
+        }
+
+        // Unity's approximate equality of vectors.
+        protected static void Near(Vector3 expected, Vector3 actual) => Assert.True(expected == actual, "expected " + expected + ", was " + actual);
 
         protected static void Hold(KeyCode key, int frames)
         {

@@ -19,7 +19,6 @@ namespace GameClient.Tests
 
         protected Online()
         {
-            ThreadPool.SetMinThreads(16, 16);
             Environment.SetEnvironmentVariable("PLAYERPREFS_DIR", PrefsFolder);
             Server = new GameServerHost(Path.Combine(AppContext.BaseDirectory, "gamedata.json"), 0);
             Server.Start();
@@ -44,18 +43,6 @@ namespace GameClient.Tests
         }
 
         protected static T Find<T>(string name) where T : Component => EngineHost.Find(name).GetComponent<T>();
-
-        // Runs frames, a millisecond apart so the network keeps up, until the condition holds.
-        protected static void RunUntil(Func<bool> condition, float gameSeconds = 60)
-        {
-            float end = Time.time + gameSeconds;
-            while (!condition())
-            {
-                if (Time.time > end) throw new TimeoutException("not reached in " + gameSeconds + " game seconds");
-                EngineHost.RunFrame();
-                Thread.Sleep(1);
-            }
-        }
 
         protected void LogIn(string name, string email, string password)
         {

@@ -9,7 +9,8 @@ namespace IxvaVo
     {
         public Vector3 _Update_Lerper(Vector3 current, Vector3 target, float smoothTime)
         {
-            return Vector3.Lerp(current, target, Time.deltaTime / smoothTime);
+            float t = Time.deltaTime / smoothTime;
+            return t >= 1 ? target : Vector3.Lerp(current, target, t);
         }
     }
 }

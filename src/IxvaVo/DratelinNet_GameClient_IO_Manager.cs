@@ -11,7 +11,7 @@ namespace IxvaVo
     /// and orders and applies incoming server snapshots
     /// </summary>
     [System.Serializable]
-    public struct DratelinNet_GameClient_IO_Manager
+    public class DratelinNet_GameClient_IO_Manager
     {
 
         private GlobalUser thisGlobalUser;
