@@ -184,7 +184,7 @@ namespace Example
             GameObject chestTrigger = Make("LootChest", null, new Vector3(0, 0, 10));
             var box = chestTrigger.AddComponent<BoxCollider>();
             box.isTrigger = true;
-            box.size = new Vector3(4, 4, 4);
+            box.size = new Vector3(6, 4, 6);
             var loot = chestTrigger.AddComponent<LootChestAnimationTrigger>();
             loot.chestObject = Make("Chest", chestTrigger.transform);
             loot.chestObject.AddComponent<Animator>();

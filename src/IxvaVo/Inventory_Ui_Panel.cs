@@ -38,6 +38,8 @@ namespace IxvaVo{
 
         public void onUiManagerStart(UiManager uiManager){
             _UiManager = uiManager;
+            _Start();
+            loot.OnItemCollected += _AddItem;
         }
 
         public void onClick_OpenTab(){

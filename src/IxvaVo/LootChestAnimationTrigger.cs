@@ -35,17 +35,18 @@ namespace IxvaVo
         }
         void OnTriggerEnter(Collider other)
         {
-
+            inRange = true;
         }
 
         /// <summary>
-        /// Any collider leaving the trigger closes the chest, and E stops working until it is
-        /// reopened.
+        /// Any collider leaving the trigger closes the chest, and F and E stop working until one
+        /// enters again.
         /// </summary>
         private void OnTriggerExit(Collider other)
         {
             m_Animator.SetBool("Open", false);
             opened = false;
+            inRange = false;
         }
 
         /// <summary>

@@ -74,12 +74,14 @@ namespace IxvaVo {
                 }
             }
 
+            isTyping = false;
             yield return null;
             
         }
 
         public void stop_Typing(){
             StopCoroutine("Type");
+            isTyping = false;
         }
 
         public void increase_TypingSpeed(){

@@ -69,6 +69,7 @@ namespace IxvaVo
 
             HideMouseCurser();
             Set_Settings_Menu_Default_MonoBehaviours();
+            _Inventory_Ui_Panel.onUiManagerStart(this);
         }
 
         // Update is called once per frame
