@@ -22,45 +22,13 @@ namespace UnityEngine
 
         // ---------- public API ----------
 
-        public static string ToJson(object obj) => ToJson(obj, false);
-
-        public static string ToJson(object obj, bool prettyPrint)
+        public static string ToJson(object obj)
         {
             if (obj == null) return "";
-            var options = new JsonWriterOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
             var buffer = new ArrayBufferWriter<byte>();
-            using (var writer = new Utf8JsonWriter(buffer, options))
+            using (var writer = new Utf8JsonWriter(buffer, new JsonWriterOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
                 WriteObject(writer, obj, obj.GetType(), 0);
-            if (prettyPrint)
-            {
-                // Raw number values (needed for Unity's "1.0") are not indented by the writer: re-indent via JsonDocument.
-                using JsonDocument doc = JsonDocument.Parse(buffer.WrittenMemory);
-                buffer = new ArrayBufferWriter<byte>();
-                options.Indented = true;
-                options.IndentSize = 4;
-                options.NewLine = "\n";
-                using (var writer = new Utf8JsonWriter(buffer, options))
-                    doc.WriteTo(writer);
-            }
             return Encoding.UTF8.GetString(buffer.WrittenSpan);
-        }
-
-        public static T FromJson<T>(string json)
-        {
-            object result = FromJson(json, typeof(T));
-            return result == null ? default : (T)result;
-        }
-
-        public static object FromJson(string json, Type type)
-        {
-            if (type == null) throw new ArgumentNullException(nameof(type));
-            if (string.IsNullOrEmpty(json)) return null;
-            if (type.IsAbstract || type.IsArray || IsLeaf(type) || typeof(Object).IsAssignableFrom(type))
-                throw new ArgumentException("Cannot deserialize JSON to new instances of type '" + type.Name + ".'");
-            JsonObject root = Parse(json);
-            object obj = Create(type);
-            ReadObject(root, obj, type, 0);
-            return obj;
         }
 
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
