@@ -308,7 +308,6 @@ namespace UnityEngine
         // movement of the next frames.
         public static void SetKey(KeyCode key, bool down) { if (down) held.Add(key); else held.Remove(key); }
         public static void SetMouseDelta(Vector2 delta) => pendingDelta = delta;
-        public static Vector3 mousePosition;
 
         internal static void Reset() { held.Clear(); last.Clear(); now.Clear(); mouseDelta = pendingDelta = Vector2.zero; }
         internal static void BeginFrame()
@@ -325,7 +324,6 @@ namespace UnityEngine
         public static bool GetKey(string name) => GetKey(Parse(name));
         public static bool GetKeyDown(string name) => GetKeyDown(Parse(name));
         public static bool GetKeyUp(string name) => GetKeyUp(Parse(name));
-        public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
         public static float GetAxis(string axisName) => GetAxisRaw(axisName);
@@ -365,7 +363,6 @@ namespace UnityEngine
             Application.Raise(text, type);
         }
         public static void Log(object message) => Write(LogType.Log, message?.ToString() ?? "Null");
-        public static void LogWarning(object message) => Write(LogType.Warning, message?.ToString() ?? "Null");
         public static void LogError(object message) => Write(LogType.Error, message?.ToString() ?? "Null");
         public static void LogException(Exception e) => Write(LogType.Exception, e.GetType().Name + ": " + e.Message);
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }

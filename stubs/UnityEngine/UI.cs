@@ -13,7 +13,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
     }
 
@@ -21,7 +20,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
         public void Invoke(T0 arg0) { foreach (var l in listeners.ToArray()) l(arg0); }
     }
 }
@@ -38,7 +36,6 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text = "";
-        public Font font;
     }
 
     public class Image : Graphic { public Sprite sprite; }
@@ -117,9 +114,8 @@ namespace UnityEngine.EventSystems
 
     public class EventSystem : Behaviour
     {
-        static EventSystem currentSystem;
-        public static EventSystem current { get => currentSystem; set => currentSystem = value; }
-        void OnEnable() { if (currentSystem == null) currentSystem = this; }
+        public static EventSystem current { get; private set; }
+        void OnEnable() { if (current == null) current = this; }
         // Whether the pointer is over a UI element: the host says so.
         public bool IsPointerOverGameObject() => EngineHost.PointerOverUI;
     }
