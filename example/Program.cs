@@ -4,6 +4,7 @@
 //   dotnet run --project example -- offline the world scene alone
 // Settings: GAME_SERVER_ADDRESS (default 127.0.0.1) and GAME_SERVER_PORT (default 34044).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using TMPro;
@@ -14,7 +15,7 @@ namespace Example
 {
     public static class Program
     {
-        const string Help = "commands: type FIELD TEXT | click BUTTON | hold KEY[,KEY..] FRAMES | mouse DX DY FRAMES | " +
+        const string Help = "commands: type FIELD TEXT | click BUTTON | hold KEY[,KEY..] FRAMES | mouse DX DY FRAMES [KEY,KEY..] | " +
                             "toggle NAME on|off | slider NAME VALUE | dropdown NAME INDEX | wait FRAMES | show NAME | quit";
 
         public static void Main(string[] args)
@@ -40,6 +41,8 @@ namespace Example
 
         static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
 
+        static List<KeyCode> Keys(string names) => names.Split(',').Select(k => Enum.Parse<KeyCode>(k, true)).ToList();
+
         static T Find<T>(string name) where T : Component =>
             EngineHost.Find(name)?.GetComponent<T>() ?? throw new ArgumentException("no " + typeof(T).Name + " named " + name);
 
@@ -56,16 +59,19 @@ namespace Example
                     EngineHost.RunFrame();
                     break;
                 case "hold":
-                    var keys = words[1].Split(',').Select(k => Enum.Parse<KeyCode>(k, true)).ToList();
+                    var keys = Keys(words[1]);
                     keys.ForEach(k => Input.SetKey(k, true));
                     EngineHost.RunFrames((int)Number(words[2]));
                     keys.ForEach(k => Input.SetKey(k, false));
                     EngineHost.RunFrame();
                     break;
                 case "mouse":
+                    var held = words.Length > 4 ? Keys(words[4]) : new List<KeyCode>();
                     Input.SetMouseDelta(new Vector2(Number(words[1]), Number(words[2])));
+                    held.ForEach(k => Input.SetKey(k, true));
                     EngineHost.RunFrames((int)Number(words[3]));
                     Input.SetMouseDelta(Vector2.zero);
+                    held.ForEach(k => Input.SetKey(k, false));
                     break;
                 case "toggle":
                     Find<Toggle>(words[1]).isOn = words[2] == "on";
@@ -83,7 +89,8 @@ namespace Example
                     GameObject go = EngineHost.Find(words[1]) ?? throw new ArgumentException("no object named " + words[1]);
                     string text = go.GetComponent<Text>()?.text ?? go.GetComponent<InputField>()?.text;
                     Console.WriteLine("> " + go.name + " position " + go.transform.position + " rotation " + go.transform.eulerAngles +
-                                      " active " + go.activeInHierarchy + (text == null ? "" : " text \"" + text + "\""));
+                                      " active " + go.activeInHierarchy + (text == null ? "" : " text \"" + text + "\"") +
+                                      (go.GetComponent<InputField>() is InputField field ? " content " + field.contentType : ""));
                     break;
                 case "quit":
                     Application.Quit();

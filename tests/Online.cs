@@ -58,11 +58,11 @@ namespace GameClient.Tests
             RunUntil(() => LoginClient._Script.PlayButton_.interactable);
         }
 
-        protected void PlayIntoWorld()
+        protected void PlayIntoWorld(string name = "Aria")
         {
             RunUntil(() => Dratelin_Net_Udp_Authenticator._Script.isUDP_Auth);
             Find<Button>("Play").Press();
-            RunUntil(() => EngineHost.ActiveScene == Scenes.World && EngineHost.Find("Aria") != null);
+            RunUntil(() => EngineHost.ActiveScene == Scenes.World && EngineHost.Find(name) != null);
             RunUntil(() => Zone1Manager._Script.currentQuestID == "1.1");
         }
 

@@ -11,7 +11,7 @@ namespace GameClient.Tests
     public class OnlineFlowTests : Online
     {
         [Fact]
-        public void Login_screen_fills_the_cache_shows_the_password_and_a_wrong_one_in_the_alert()
+        public void Login_screen_fills_the_cache_shows_the_password_and_a_wrong_one_in_the_alert_and_a_fighter_loads_as_one()
         {
             PlayerPrefs.SetString("UserName", "Aria");
             PlayerPrefs.SetString("Email", "aria@example.com");
@@ -34,6 +34,11 @@ namespace GameClient.Tests
             Assert.Equal("u-brom-0002", LoginClient._Script._Entity.IdentityData.ID);
             Assert.Equal("brom@example.com", LoginClient._Script._Entity.IdentityData.EMAIL);
             Assert.Equal("Brom", PlayerPrefs.GetString("UserName"));
+
+            PlayIntoWorld("Brom");
+            Assert.Equal(GameClassName.Fighter, User("u-brom-0002")._Entity.IdentityData.Character.Identity.CLASS);
+            EngineHost.RunFrame();
+            Assert.True(User("u-brom-0002").animator.GetBool("isInCombat"));
         }
 
         [Fact]

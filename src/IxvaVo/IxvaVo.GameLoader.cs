@@ -285,6 +285,7 @@ namespace IxvaVo
             }
             else if (e.data_type == "Character_Identity")
             {
+                LoginClient._Script._Entity.IdentityData.Character.Identity.CLASS = System.Enum.Parse<GameClassName>(e.data()["CLASS"].str);
                 isCharacter_Identity_Loaded = true;
                 Debug.Log("Character_Identity received ==>");
                 RequestUserDocument_Character_AbilityScore();
