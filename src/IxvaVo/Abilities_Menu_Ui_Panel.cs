@@ -22,7 +22,7 @@ namespace IxvaVo {
                 AbilitiesMenuPanel.SetActive(true);
 
                 //load data
-                if (GameWorld._Script.DataBase.GameWorld_UsersEntities_Dictionary[SpawnManager._Script.offlinePlayerID] != null) {
+                if (GameWorld._Script.DataBase.GameWorld_UsersEntities_Dictionary.GetValueOrDefault(SpawnManager._Script.offlinePlayerID) != null) {
 
                     Barbarian_Class profile = GameWorld._Script.DataBase.GameWorld_UsersEntities_Dictionary[SpawnManager._Script.offlinePlayerID].GetComponent<Barbarian_Class>();
 

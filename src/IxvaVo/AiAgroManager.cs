@@ -9,8 +9,8 @@ namespace IxvaVo{
         void OnEnable(){
             if( ManagerScript == null){
                 ManagerScript = this;
-            }else{
-                Destroy(ManagerScript);
+            }else if (ManagerScript != this){
+                Destroy(this);
             }
 
             

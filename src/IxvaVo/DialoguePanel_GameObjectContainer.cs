@@ -17,8 +17,8 @@ namespace IxvaVo {
         void OnEnable(){
             if (_Script == null) {
                 _Script = this;
-            } else {
-                Destroy(_Script);
+            } else if (_Script != this) {
+                Destroy(this);
             }
         }
 

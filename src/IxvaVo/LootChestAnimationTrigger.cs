@@ -26,9 +26,9 @@ namespace IxvaVo
             {
                 _Script = this;
             }
-            else
+            else if (_Script != this)
             {
-                Destroy(_Script);
+                Destroy(this);
             }
 
             m_Animator = chestObject.GetComponent<Animator>();

@@ -52,9 +52,9 @@ namespace IxvaVo
             {
                 _Script = this;
             }
-            else
+            else if (_Script != this)
             {
-                Destroy(_Script);
+                Destroy(this);
             }
 
             lockMouseCursor = true;
@@ -179,7 +179,7 @@ namespace IxvaVo
                 }
                 else
                 {
-                    _Inventory_Ui_Panel.onClick_Escape_Button();
+                    _Inventory_Ui_Panel.onClick_Back_Button();
                     ActiveUiElement.RemoveAt(ActiveUiElement.IndexOf(nameof(MenuNames.Inventory_Menu)));
                 }
 
@@ -195,7 +195,7 @@ namespace IxvaVo
                 }
                 else
                 {
-                    _Feat_Menu_Panel.onClick_Escape_Button();
+                    _Feat_Menu_Panel.onClick_Back_Button();
                     ActiveUiElement.RemoveAt(ActiveUiElement.IndexOf(nameof(MenuNames.Feat_Menu)));
                 }
             }
@@ -210,7 +210,7 @@ namespace IxvaVo
                 }
                 else
                 {
-                    _Abilities_Menu_Ui_Panel.onClick_Escape_Button();
+                    _Abilities_Menu_Ui_Panel.onClick_Back_Button();
                     ActiveUiElement.RemoveAt(ActiveUiElement.IndexOf(nameof(MenuNames.Abilities_Menu)));
                 }
             }
@@ -225,7 +225,7 @@ namespace IxvaVo
                 }
                 else
                 {
-                    _DungeonMaster_Menu_Ui_Panel.onClick_Escape_Button();
+                    _DungeonMaster_Menu_Ui_Panel.onClick_Back_Button();
                     ActiveUiElement.RemoveAt(ActiveUiElement.IndexOf(nameof(MenuNames.DungeonMaster_Menu)));
                 }
             }
@@ -262,7 +262,7 @@ namespace IxvaVo
         {
             if (EventSystem.current.IsPointerOverGameObject() == false)
             {
-                if (lockMouseCursor == true && Cursor.lockState == CursorLockMode.Locked && Cursor.visible == false)
+                if (lockMouseCursor == true && Cursor.lockState != CursorLockMode.None && Cursor.visible == false)
                 {
                     ShowMouseCursor();
                 }
@@ -352,7 +352,7 @@ namespace IxvaVo
             _Feat_Menu_Panel.onClick_Back_Button();
             _Abilities_Menu_Ui_Panel.onClick_Back_Button();
             _Inventory_Ui_Panel.onClick_Back_Button();
-            _Inventory_Ui_Panel.onClick_Back_Button();
+            _Settings_Menu_Panel.onClick_Back_Button();
             _DungeonMaster_Menu_Ui_Panel.onClick_Back_Button();
         }
 
