@@ -15,7 +15,7 @@ public class keyBinding_inputManager : MonoBehaviour
     private void OnEnable() {
         if (instance == null) {
             instance = this;
-        } else if (instance != null) {
+        } else if (instance != this) {
             Destroy(this);
         }
 

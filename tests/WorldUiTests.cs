@@ -61,16 +61,16 @@ namespace GameClient.Tests
         [Fact]
         public void A_singleton_enabled_again_stays_and_a_second_one_is_destroyed_instead()
         {
-            Component[] firsts = { ui, Text_AutoTyper._Script, DialoguePanel_GameObjectContainer._Script, NodeContainer._Script, LootChestAnimationTrigger._Script,
-                                   Make<AiAgroManager>("Agro"), Make<Zone1_Intro_DialogueTemplate>("Zone1Dialogue") };
-            foreach (Component first in firsts) { first.gameObject.SetActive(false); first.gameObject.SetActive(true); }
+            Behaviour[] firsts = { ui, Text_AutoTyper._Script, DialoguePanel_GameObjectContainer._Script, NodeContainer._Script, LootChestAnimationTrigger._Script,
+                                   Make<AiAgroManager>("Agro"), Make<Zone1_Intro_DialogueTemplate>("Zone1Dialogue"), keyBinding_inputManager.instance, Network_Container_Spawner._Script };
+            foreach (Behaviour first in firsts) { first.gameObject.SetActive(false); first.gameObject.SetActive(true); }
             Component[] seconds = { Make<Text_AutoTyper>("Typer2"), Make<DialoguePanel_GameObjectContainer>("Container2"), Make<NodeContainer>("Nodes2"),
                                     Make<LootChestAnimationTrigger>("Chest2", l => l.chestObject = l.gameObject), Make<AiAgroManager>("Agro2"), Make<Zone1_Intro_DialogueTemplate>("Zone1Dialogue2") };
             EngineHost.RunFrame();
-            Assert.All(firsts, first => Assert.True(first != null, first.name));
+            Assert.All(firsts, first => Assert.True(first != null && first.enabled, first.name));
             Assert.All(seconds, second => Assert.True(second == null, second.name));
-            Component[] singletons = { UiManager._Script, Text_AutoTyper._Script, DialoguePanel_GameObjectContainer._Script, NodeContainer._Script,
-                                       LootChestAnimationTrigger._Script, AiAgroManager.ManagerScript, Zone1_Intro_DialogueTemplate._Script };
+            Behaviour[] singletons = { UiManager._Script, Text_AutoTyper._Script, DialoguePanel_GameObjectContainer._Script, NodeContainer._Script,
+                                       LootChestAnimationTrigger._Script, AiAgroManager.ManagerScript, Zone1_Intro_DialogueTemplate._Script, keyBinding_inputManager.instance, Network_Container_Spawner._Script };
             Assert.Equal(firsts, singletons);
         }
 

@@ -22,7 +22,7 @@ namespace IxvaVo
             {
                 _Script = this;
             }
-            else
+            else if (_Script != this)
             {
                 enabled = false;
             }

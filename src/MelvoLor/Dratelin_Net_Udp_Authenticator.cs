@@ -62,7 +62,7 @@ namespace MelvoLor
             {
                 _Script = this;
             }
-            else
+            else if (_Script != this)
             { 
                  enabled = false;
             }
