@@ -1,10 +1,15 @@
+using System;
+using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using Example;
+using GameServer;
 using IxvaVo;
 using MelvoLor;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using Object = UnityEngine.Object;
 
 namespace GameClient.Tests
 {
@@ -87,6 +92,35 @@ namespace GameClient.Tests
         }
 
         [Fact]
+        public void An_update_of_two_npcs_gives_each_its_own_quest_and_the_installer_unsubscribes()
+        {
+            JsonNode data = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "gamedata.json")));
+            data["book"]["npcs"]["Kell"] = JsonNode.Parse("{\"_id\":\"1.2\",\"title\":\"The Well\",\"lore\":\"\",\"summary\":\"\",\"task\":[]}");
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
+            File.WriteAllText(file, data.ToJsonString());
+            var server = new GameServerHost(file, 0);
+            server.Start();
+            EngineHost.Reset();
+            Scenes.Register("127.0.0.1", server.Port);
+            EngineHost.LoadFirstScene(Scenes.Login);
+            LogInAria();
+            var npcs = Launcher_Update_Manager._Script.gameWorld_Dictionaries.GameWorld_NPCEntities_Dictionary;
+            RunUntil(() => npcs.Count == 2 && npcs.Values.All(n => n.IdentityData.Quests.Count == 1), 10);
+            Assert.Equal("The First Steps", npcs["Deva"].IdentityData.Quests[0].Title);
+            Assert.Equal("The Well", npcs["Kell"].IdentityData.Quests[0].Title);
+
+            // Unsubscribed, the installer no longer takes a reply (this one would update Deva's quest).
+            bool answered = false;
+            Dratelin_Net._Script.tcpComponent.OnMelvoLorMessageReceived += (name, e) => answered |= name == "NPC_Data_Callback";
+            Launcher_Update_Manager._Script.npc_Update_Installer.UnSubscribe();
+            Launcher_Update_Manager._Script.StartCoroutine(Launcher_Update_Manager._Script.npc_Update_Installer.Request_And_Install_NPC_Updates(new DratelinNetEvent_TCP("{\"data\":{\"update\":{\"NPC_IDs\":[\"Deva\"]}}}")));
+            RunUntil(() => answered || Log.Contains("UpdatingNPC Quest"), 5);
+            Assert.DoesNotContain("UpdatingNPC Quest", Log);
+            server.Stop();
+            File.Delete(file);
+        }
+
+        [Fact]
         public void Loading_screen_fetches_the_document_chain_fades_fills_the_bar_and_loads_the_world()
         {
             LogInAria();
@@ -130,11 +164,21 @@ namespace GameClient.Tests
         {
             LogInAria();
             PlayIntoWorld();
+            // A user object without one of the class components still completes its spawn.
+            Object.Destroy(SpawnManager._Script.GameObjectsDataBaseTemplate.globalUserPrefab.GetComponent<Ranger_Class>());
+            EngineHost.RunFrame();
             var brom = new OtherClient(Server.Port, "Brom", "brom@example.com", "shield456");
             RunUntil(() => EngineHost.Find("Brom") != null);
             GameObject bromObject = User("u-brom-0002").gameObject;
             Assert.Equal(new Vector3(-4, 0, 8), bromObject.transform.position);
             Assert.False(User("u-brom-0002").isDeviceUser);
+            Assert.True(User("u-brom-0002").isSpawn_Completed);
+
+            // A remote user's camera gets no helpers and stays idle.
+            var camera = Object.Instantiate(SpawnManager._Script.GameObjectsDataBaseTemplate.NetworkCamera, bromObject.transform).GetComponent<NetworkCamera>();
+            camera.Set_Default_Values(User("u-brom-0002"));
+            EngineHost.RunFrames(2);
+            Assert.DoesNotContain(Log, l => l.StartsWith("NullReferenceException"));
 
             // The server's snapshots move it.
             brom.Move(new Vector3(-4, 0, 9), new Vector3(-4, 0, 10), new Vector3(-4, 0, 11), new Vector3(-3, 0, 11));

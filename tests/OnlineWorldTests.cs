@@ -38,10 +38,10 @@ namespace GameClient.Tests
             while (spy.Available > 0) sent.Add(JsonNode.Parse(Encoding.UTF8.GetString(spy.Receive(ref client))));
         }
 
-        void SnapShot(int seqNo, string id, Vector3 position)
+        void SnapShot(int seqNo, string id, Vector3 position, int size = 1)
         {
             Read();
-            var entry = new JsonObject { ["Public_ID"] = id, ["PosH_Sz"] = 1, ["Pos_History"] = new JsonArray(new JsonArray(position.x, position.y, position.z)) };
+            var entry = new JsonObject { ["Public_ID"] = id, ["PosH_Sz"] = size, ["Pos_History"] = new JsonArray(new JsonArray(position.x, position.y, position.z)) };
             var data = new JsonObject { ["SeqNo"] = seqNo, ["SS_Sz"] = 2, ["SnapShot_Array"] = new JsonArray(id, entry) };
             byte[] bytes = Encoding.UTF8.GetBytes(new JsonObject { ["event_name"] = "SnapShot", ["data"] = data }.ToJsonString());
             spy.Send(bytes, bytes.Length, client);
@@ -63,6 +63,18 @@ namespace GameClient.Tests
         }
 
         [Fact]
+        public void Inputs_emitted_while_a_full_batch_waits_are_sent_and_at_thirty_fps_too()
+        {
+            DratelinNet_GameClient_IO_Manager manager = User("u-aria-0001")._Network_Manager;
+            for (int i = 1; i <= 8; i++) manager.Emit_Unreliably_UserInput(new DratelinNet_UDP_GlobalUserInput_Packet { pos = new float[] { i, 0, 0 } });
+            RunUntil(() => { Read(); return sent.Count(p => p["pos"][0].GetValue<float>() < 9) == 8; }, 5);
+
+            manager.client_FPS = NeverRageGameClient_FPS.ThirtyFPS;
+            sent.Clear();
+            RunUntil(() => { Read(); return sent.Count >= 8; }, 5);
+        }
+
+        [Fact]
         public void Snapshots_apply_in_order_drop_a_duplicate_report_a_gap_and_remove_a_disconnected_user()
         {
             var brom = new OtherClient(Server.Port, "Brom", "brom@example.com", "shield456");
@@ -75,22 +87,26 @@ namespace GameClient.Tests
             SnapShot(2, "u-brom-0002", new Vector3(2, 0, 2));
             Near(new Vector3(2, 0, 2), bromUser.position);
             SnapShot(2, "u-brom-0002", new Vector3(9, 0, 9));
-            SnapShot(4, "u-brom-0002", new Vector3(9, 0, 9));
             Near(new Vector3(2, 0, 2), bromUser.position);
-            Assert.Equal(2, Log.Count(l => l == "3==>is Missing_and is being requested"));
-            SnapShot(3, "u-brom-0002", new Vector3(3, 0, 3));
-            Near(new Vector3(3, 0, 3), bromUser.position);
+            SnapShot(4, "u-brom-0002", new Vector3(4, 0, 4));
+            Near(new Vector3(4, 0, 4), bromUser.position);
+            Assert.Equal(1, Log.Count(l => l == "3==>is Missing_and is being requested"));
+            // A late one is dropped, a malformed one stops none after it, and 1 starts the next cycle after lost ones.
+            SnapShot(3, "u-brom-0002", new Vector3(9, 0, 9));
+            Near(new Vector3(4, 0, 4), bromUser.position);
+            SnapShot(5, "u-brom-0002", new Vector3(5, 0, 5), 2);
+            SnapShot(6, "u-brom-0002", new Vector3(6, 0, 6));
+            Near(new Vector3(6, 0, 6), bromUser.position);
+            SnapShot(1, "u-brom-0002", new Vector3(1, 0, 1));
+            Near(new Vector3(1, 0, 1), bromUser.position);
 
             brom.Close();
             RunUntil(() => !bromUser.gameObject.activeSelf, 5);
             var users = GameWorld._Script.DataBase.GameWorld_UsersEntities_Dictionary;
-            Assert.True(users.ContainsKey("u-brom-0002"));
-            SnapShot(4, "u-brom-0002", new Vector3(3, 0, 3));
             Assert.False(users.ContainsKey("u-brom-0002"));
-            Assert.Contains("u-brom-0002Was Removed Since It is Not Connected", Log);
 
             brom = new OtherClient(Server.Port, "Brom", "brom@example.com", "shield456");
-            RunUntil(() => users.ContainsKey("u-brom-0002") && bromUser.gameObject.activeSelf, 5);
+            RunUntil(() => users.ContainsKey("u-brom-0002") && bromUser.gameObject.activeSelf && User("u-brom-0002").isConnected, 5);
             brom.Close();
         }
 

@@ -132,7 +132,7 @@ namespace IxvaVo
 
         /// <summary>
         /// Counts the ping cool down against the 60 FPS or 30 FPS tick rate;
-        /// at 60 FPS each tick below the tick rate sends the queued inputs
+        /// each tick below the tick rate sends the queued inputs
         /// </summary>
         public async Task Set_Interval_RRT_PING_PONG_FrameRate_TICK()
         {
@@ -152,6 +152,8 @@ namespace IxvaVo
             }
             else if (udpPingCoolDown < udp30FPSTICK_RATE)
             {
+                await Set_Interval_TICK();
+
                 udpPingCoolDown += 2;
             }
             else
@@ -264,13 +266,13 @@ namespace IxvaVo
                         //if there still is space in queue add
                         if (item.inputs.Count < 4)
                         {
-                            DeviceUser_Input_Udp_Send_Queue.Peek().inputs.Enqueue(packetClass);
+                            item.inputs.Enqueue(packetClass);
 
                             isMapped = true;
                         }
                         else
                         {
-                            return; //no double issues
+                            continue; //full, try the next batch
                         }
                     }
                 }
@@ -303,19 +305,22 @@ namespace IxvaVo
                             {
                                 sqno = dratelinNetEvent_UDP.data()["SeqNo"].f;
 
-                                if (inComing_UDP_PacketContainer.expectedSeqNo == 0 && sqno == 1)
+                                if (inComing_UDP_PacketContainer.expectedSeqNo != 1 && sqno == 1)
                                 {
+                                    inComing_UDP_PacketContainer.received_Ack.Clear();
                                     inComing_UDP_PacketContainer.expectedSeqNo = 1;
 
                                     thisGlobalUser.Write("new udp snapshot received");
                                 }
 
-                                //if its not the intended sequence number - request the data
-                                if (sqno != inComing_UDP_PacketContainer.expectedSeqNo)
+                                //if its later than the intended sequence number - the ones before are missing, go on from this one
+                                if (sqno > inComing_UDP_PacketContainer.expectedSeqNo)
                                 {
                                     thisGlobalUser.Write(inComing_UDP_PacketContainer.expectedSeqNo + "==>is Missing_and is being requested");
+                                    inComing_UDP_PacketContainer.expectedSeqNo = sqno;
                                 }
-                                else
+
+                                if (sqno == inComing_UDP_PacketContainer.expectedSeqNo)
                                 {
                                     //check if we have it already
                                     bool isCached = false;
@@ -433,6 +438,7 @@ namespace IxvaVo
             catch (Exception e)
             {
                 Debug.Log(e.Message);
+                Broadcast_NetWorkServer_SnapShots_Locally = Set_Interval_Broadcast_NetWorkServer_SnapShot_Packets_Locally();
             }
         }
     }

@@ -134,11 +134,11 @@ namespace IxvaVo
             //CLASSES-------------------------------------------//
 
             _Barbarian_Class = GetComponent<Barbarian_Class>();
-            _Barbarian_Class.Set_Default_Values(this);
+            if (_Barbarian_Class != null) { _Barbarian_Class.Set_Default_Values(this); }
             _Fighter_Class = GetComponent<Fighter_Class>();
-            _Fighter_Class.Set_Default_Values(this);
+            if (_Fighter_Class != null) { _Fighter_Class.Set_Default_Values(this); }
             _Ranger_Class = GetComponent<Ranger_Class>();
-            _Ranger_Class.Set_Default_Values(this);
+            if (_Ranger_Class != null) { _Ranger_Class.Set_Default_Values(this); }
 
             if (_Barbarian_Class != null && _Entity.IdentityData.Character.Identity.CLASS == default(GameClassName)) { _Entity.IdentityData.Character.Identity.CLASS = GameClassName.Barbarian; }
 
@@ -293,5 +293,7 @@ namespace IxvaVo
         {
             UnSubscribe();
         }
+
+        void OnDestroy() => UnSubscribe();
     }
 }

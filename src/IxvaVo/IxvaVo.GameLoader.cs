@@ -323,6 +323,14 @@ namespace IxvaVo
                 StopCoroutine(loadlevel_Coroutine);
             }
         }
+
+        void OnDestroy()
+        {
+            if (Dratelin_Net._Script != null)
+            {
+                Dratelin_Net._Script.tcpComponent.OnMelvoLorMessageReceived -= Tcp_Listener;
+            }
+        }
     }
 
 }

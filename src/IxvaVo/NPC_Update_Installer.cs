@@ -10,7 +10,7 @@ using MelvoLor.Utility;
 namespace IxvaVo
 {
     [System.Serializable]
-    public struct NPC_Update_Installer
+    public class NPC_Update_Installer
     {
         [ReadOnly_Utility]
         public bool questExists;
@@ -84,6 +84,12 @@ namespace IxvaVo
                     Launcher_Update_Manager._Script.Write($" REQUESTING QUEST UPDATES For { npc_DataBase.IdentityData.ID}");
 
                     Dratelin_Net._Script.Emit(request);
+
+                    // The reply names no NPC: wait for it before the next NPC's request
+                    while (Launcher_Update_Manager._Script.currentUpdate_Target_ID == npc_ID)
+                    {
+                        yield return null;
+                    }
                 }
             }
             
@@ -166,6 +172,8 @@ namespace IxvaVo
 
                     Debug.Log(JsonUtility.ToJson(quest));
                 }
+
+                Launcher_Update_Manager._Script.currentUpdate_Target_ID = string.Empty; // reply applied
             }
         }
         private void RequestData(string dataType)

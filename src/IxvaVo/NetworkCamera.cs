@@ -60,11 +60,10 @@ namespace IxvaVo
                 _User_CharacterController_Locked_Orbit_Camera = new User_CharacterController_Locked_Orbit_Camera();
                 _User_CharacterController_Locked_Orbit_Camera.Set_Default_Values(this);
 
-
+                isInitialized = true;
 
             }
 
-            isInitialized = true;
             // Detaching keeps the camera from inheriting the character's movement; the pivot
             // positions it instead.
             transform.parent = null;

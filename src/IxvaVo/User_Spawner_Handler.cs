@@ -109,6 +109,7 @@ namespace IxvaVo
                         thisUser.transform.SetParent(this.transform);
 
                         thisUser._Entity._Network_Listener.stopUpdating = true;
+                        GameWorld._Script.DataBase.GameWorld_UsersEntities_Dictionary.Remove(e.data()["Entity_id"].str);
                         thisUser._Entity.IdentityData.ID = "";
                         thisUser._Entity.IdentityData.NAME = "";
 

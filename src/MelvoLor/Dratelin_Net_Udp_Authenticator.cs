@@ -96,6 +96,7 @@ namespace MelvoLor
 
         public void Subscribe()
         {
+            Dratelin_Net._Script.tcpComponent.OnMelvoLorMessageReceived -= TCP_Listener;
             Dratelin_Net._Script.tcpComponent.OnMelvoLorMessageReceived += TCP_Listener;
         }
 
