@@ -28,7 +28,7 @@ public class Flight : MonoBehaviour
         rotation *= Time.deltaTime;
 
         // Move aircreaft
-        transform.Translate(0, 0, translation);
+        characterController_GroundDetector.Move(transform.forward * translation);
         transform.Rotate(0, rotation, 0);
 
         //Flight control
@@ -36,14 +36,14 @@ public class Flight : MonoBehaviour
         {
             anim.SetBool("isFlying", true); // active animation
             // The object rises one unit per frame, unscaled by deltaTime.
-            transform.Translate(0, 1, 0);// added speed up
+            characterController_GroundDetector.Move(transform.up);// added speed up
 
         }
 
         // If grounded 
         if (characterController_GroundDetector.isGrounded)
         {
-           
+            anim.SetBool("isFlying", false);
             // This is a second turn, so grounded turning runs at twice rotationSpeed.
             transform.Rotate(0, rotation, 0);
 
@@ -51,7 +51,7 @@ public class Flight : MonoBehaviour
         else if (!characterController_GroundDetector.isGrounded)
         {
 
-            transform.Translate(0, -0.05f, 0);
+            characterController_GroundDetector.Move(transform.up * -0.05f);
         }
 
 

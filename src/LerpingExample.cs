@@ -50,6 +50,10 @@ public class LerpingExample : MonoBehaviour
         DelayUpdate();
         Run_Aync_Update();
     }
+    private void OnDestroy()
+    {
+        RunAsynUpdates = false;
+    }
     private async Task DelayUpdate()
     {
         try

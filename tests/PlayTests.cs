@@ -72,6 +72,23 @@ namespace GameClient.Tests
         }
 
         [Fact]
+        public void Camera_orbits_only_once_it_has_caught_up_with_its_target_and_the_character_falls_off_a_ledge()
+        {
+            EngineHost.FrameRate = 200;
+            try
+            {
+                user.transform.position = new Vector3(20, 2, 30);
+                Input.SetMouseDelta(new Vector2(10, 0));
+                EngineHost.RunFrame();
+                Assert.Equal(0f, user._NetworkCamera._CharacterController_Camera_Pivot.xInput);
+                EngineHost.RunFrames(300);
+                Assert.InRange(user.transform.position.y, -0.5f, 0f);
+                Assert.True(user._NetworkCamera._CharacterController_Camera_Pivot.xInput > 0);
+            }
+            finally { EngineHost.FrameRate = 60; }
+        }
+
+        [Fact]
         public void Aim_tilts_with_left_control_and_the_mouse_by_the_identity_sensitivity()
         {
             Input.SetKey(KeyCode.LeftControl, true);
@@ -106,6 +123,22 @@ namespace GameClient.Tests
             EngineHost.RunFrames(30);
             Assert.True(user.animator.GetCurrentAnimatorStateInfo(9).IsName("New State"));
             Assert.False(user._Barbarian_Class.rage.isCasting);
+        }
+
+        [Fact]
+        public void The_sent_input_carries_the_mouse_as_moved_and_clears_the_unarmored_defense_and_sprint_flags_after_a_press()
+        {
+            Input.SetMouseDelta(new Vector2(10, 5));
+            Input.SetKey(KeyCode.Alpha2, true);
+            Input.SetKey(KeyCode.Z, true);
+            EngineHost.RunFrame();
+            DratelinNet_UDP_GlobalUserInput_Packet sent = user.device_User_KeyBoard_Mouse_Input.inputCache;
+            Assert.Equal(new float[] { 10, 5 }, sent.Mouse);
+            Assert.Equal(new float[] { 0, 1, 0, 1 }, sent.abilities);
+            Input.SetKey(KeyCode.Alpha2, false);
+            Input.SetKey(KeyCode.Z, false);
+            EngineHost.RunFrame();
+            Assert.Equal(new float[4], sent.abilities);
         }
 
         [Fact]

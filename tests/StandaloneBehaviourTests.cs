@@ -38,6 +38,8 @@ namespace GameClient.Tests
             Assert.Equal(1.85f, flight.transform.position.y, 3);
             EngineHost.RunFrames(10);
             Assert.Equal(1.35f, flight.transform.position.y, 3);
+            EngineHost.RunFrames(60);
+            Assert.InRange(flight.transform.position.y, -0.05f, 0f);
         }
 
         [Fact]

@@ -50,13 +50,13 @@ namespace IxvaVo
                 input.abilities[1] = 1f;
             }
 
-            else input_Packet[1] = 0;
+            else input.abilities[1] = 0;
 
             if (Input.GetKeyDown(BARBARIAN_CLASS_DATA.Abilities[26].Click("Sprint")))
             {
                 input.abilities[3] = 1f;
             }
-            else input_Packet[3] = 0;
+            else input.abilities[3] = 0;
 
             return input;
         }

@@ -103,7 +103,7 @@ namespace IxvaVo
 			thisNetworkCamera.transform.position = pivot_Lerp_Position._Update_Lerper (thisNetworkCamera.transform.position, cameraLook_targetPosition, 0.01f);
 
 			//only execute the mouse inputs once the camera has almost reached its target position
-			if (thisNetworkCamera.transform.position.magnitude - cameraLook_targetPosition.magnitude <= 0f) 
+			if (thisNetworkCamera.transform.position == cameraLook_targetPosition) 
 			{
 				xInput += thisNetworkCamera.thisGlobalUser.device_User_KeyBoard_Mouse_Input.MouseInput.x * thisNetworkCamera.thisGlobalUser.device_User_KeyBoard_Mouse_Input.Mouse_Input_Sensitivity.x;
 				yInput += thisNetworkCamera.thisGlobalUser.device_User_KeyBoard_Mouse_Input.MouseInput.y * thisNetworkCamera.thisGlobalUser.device_User_KeyBoard_Mouse_Input.Mouse_Input_Sensitivity.y;

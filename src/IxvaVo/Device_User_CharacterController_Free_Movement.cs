@@ -42,6 +42,7 @@ namespace IxvaVo {
 
 			walkSpeed = 1f;
 			runSpeed = 4f;
+			gravity = Physics.gravity.y;
 
 			thisGlobalUser.device_User_CharacterController_Free_Movement = this; 
 		}
@@ -49,7 +50,7 @@ namespace IxvaVo {
 		{
 			if (thisGlobalUser == null || thisGlobalUser._Entity == null) 
 			{
-				thisGlobalUser.Write ("null user or entity ref for free movement update");
+				Debug.Log ("null user or entity ref for free movement update");
 				return;
 			}
 			inputDirection = normalized_Keyboard_HorizontalVertical_Input;
@@ -61,6 +62,7 @@ namespace IxvaVo {
 
 			Move();
 			Rotate();
+			ApplyGravity();
 
 		}
 
@@ -71,7 +73,7 @@ namespace IxvaVo {
 				//damping momentum over time
 			currentImpact = Vector3.Lerp(currentImpact, Vector3.zero, damping * Time.deltaTime);
 					//inputting into the momentum velocity
-			thisGlobalUser.characterController.Move((thisGlobalUser.transform.forward * current_Speed + Vector3.up * Y_Axis_Gravity) * Time.deltaTime);
+			thisGlobalUser.characterController.Move((thisGlobalUser.transform.forward * current_Speed + Vector3.up * Y_Axis_Gravity + currentImpact) * Time.deltaTime);
 
 
 		}

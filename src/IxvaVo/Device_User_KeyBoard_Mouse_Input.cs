@@ -56,7 +56,7 @@ namespace IxvaVo
 			//reset these values each frame - pitch should consist of Mouse Y as well as being negative - like a plane - just puting these here
 			inputCache.KB_HV[0] =  KeyBoard_horizontal_input_mag;
 			inputCache.KB_HV[1] =  KeyBoard_vertical_input_mag;
-			inputCache.Mouse[0] = Mathf.Round (tMouseInputX * 100);
+			inputCache.Mouse[0] = Mathf.Round (tMouseInputX * 100) / 100;
 			inputCache.Mouse[1] = Mathf.Round (tMouseInputY * 100) / 100;
 
 

@@ -86,8 +86,9 @@ namespace UnityEngine
     {
         public float stepOffset = 0.3f, radius = 0.5f, height = 2f;
         public Vector3 center;
-        public bool isGrounded => transform.position.y <= 0f;
-        public void Move(Vector3 motion) => transform.position += motion;
+        // As in Unity, set by the last Move: whether it ended on the ground (y <= 0).
+        public bool isGrounded { get; private set; }
+        public void Move(Vector3 motion) { transform.position += motion; isGrounded = transform.position.y <= 0f; }
     }
 
     public class Camera : Behaviour
