@@ -202,8 +202,11 @@ namespace GameClient.Tests
         {
             EngineHost.Reset();
             Scenes.Register("127.0.0.1", Server.Port);
+            Object.Destroy(Scenes.objectsDataBase.globalUserPrefab.GetComponent<Barbarian_Class>());
+            EngineHost.RunFrame();
             EngineHost.LoadFirstScene(Scenes.World);
             EngineHost.RunFrames(2);
+            Assert.DoesNotContain(Log, l => l.StartsWith("NullReferenceException"));
             Transform user = EngineHost.Find("Offline_Player").transform;
             Assert.Equal(new Vector3(2, 0, 3), user.position);
             Assert.Equal(45f, user.eulerAngles.y, 3);

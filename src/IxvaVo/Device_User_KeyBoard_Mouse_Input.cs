@@ -61,7 +61,7 @@ namespace IxvaVo
 
 
 
-			inputCache = thisGlobalUser._Barbarian_Class._Get_Current_Abilities_From_KeyBoard_InPut (inputCache); // THE USER CLASS CONTROLS THE EMITTER AT THIS POINT
+			if (thisGlobalUser._Barbarian_Class != null) inputCache = thisGlobalUser._Barbarian_Class._Get_Current_Abilities_From_KeyBoard_InPut (inputCache); // THE USER CLASS CONTROLS THE EMITTER AT THIS POINT
 			//Update local File group - delegates - for the User that owns this character controller
 			thisGlobalUser.device_User_CharacterController_Free_Movement._Update_Free_Movement_ (new Vector2(inputCache.KB_HV[0], inputCache.KB_HV[1]).normalized); // THE entity CLASS CONTROLS THE EMITTER AT THIS POINT
 
