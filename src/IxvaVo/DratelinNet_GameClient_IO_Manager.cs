@@ -16,9 +16,9 @@ namespace IxvaVo
 
         private GlobalUser thisGlobalUser;
 
-        private bool bs;
+        private bool connected;
 
-        public bool Connected { get => bs; set => bs = value; }
+        public bool Connected { get => connected; set => connected = value; }
 
         [MelvoLor.Utility.ReadOnly_Utility]
         public NeverRageGameClient_FPS client_FPS;
@@ -173,10 +173,6 @@ namespace IxvaVo
                 if (DeviceUser_Input_Udp_Send_Queue.Count > 0 && DeviceUser_Input_Udp_Send_Queue.Peek().inputs.Count == 4)
                 {
                     DratelinNet_DeviceUser_Inputs Temporary_WhenFull_Full_Queue_DeviceUser_Inputs = DeviceUser_Input_Udp_Send_Queue.Dequeue();
-
-                    DratelinNet_DeviceUser_Inputs queueContainer = new DratelinNet_DeviceUser_Inputs();
-
-                    queueContainer.inputs = new Queue<DratelinNet_UDP_GlobalUserInput_Packet>();
 
                     if (sendQueue_AckSequenceNumber < defaultSendRecieve_AckSize)
                     {
@@ -374,8 +370,7 @@ namespace IxvaVo
         public void CalculateRTT()
         {
             //got the server - sent time - our sent time
-            string rtt = (DateTime.Now - currentPingTime).TotalMilliseconds.ToString();
-            udpRTT = Single.Parse(rtt);
+            udpRTT = (float)(DateTime.Now - currentPingTime).TotalMilliseconds;
         }
 
         /// <summary>
