@@ -165,11 +165,11 @@ namespace IxvaVo
             }
             else
             {
-                GameUpdate Version_0_1 = new GameUpdate();
+                GameUpdate defaultUpdate = new GameUpdate();
 
-                Version_0_1.Version = gameWorld_Dictionaries.Current_Update_Version;
+                defaultUpdate.Version = gameWorld_Dictionaries.Current_Update_Version;
 
-                gameWorld_Dictionaries.gameUpdates.Add(gameWorld_Dictionaries.Current_Update_Version, Version_0_1);
+                gameWorld_Dictionaries.gameUpdates.Add(gameWorld_Dictionaries.Current_Update_Version, defaultUpdate);
                 
                 print("Created New Default Update Data For GameWorld");
 
