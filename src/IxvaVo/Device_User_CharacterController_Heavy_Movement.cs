@@ -32,7 +32,7 @@ namespace IxvaVo {
 
 		protected virtual void _Move()
 		{
-			Vector3 inputDirection = new Vector3(0, 0, 0).normalized;
+			Vector3 inputDirection = Vector3.zero;
 
 			inputDirection = transform.TransformDirection(inputDirection);
 
