@@ -41,9 +41,9 @@ namespace IxvaVo
 
         public void Add_Current_Emittable_Transform_Position_Packet(Vector3 transformPositionVector)
         {
-            thisGlobalUser.device_User_KeyBoard_Mouse_Input.inputCache.pos[0] = Mathf.Round((transformPositionVector).x * 1000f) / 1000f;
-            thisGlobalUser.device_User_KeyBoard_Mouse_Input.inputCache.pos[1] = Mathf.Round((transformPositionVector).y * 1000f) / 1000f;
-            thisGlobalUser.device_User_KeyBoard_Mouse_Input.inputCache.pos[2] = Mathf.Round((transformPositionVector).z * 1000f) / 1000f;
+            thisGlobalUser.device_User_KeyBoard_Mouse_Input.inputCache.pos[0] = Mathf.Round(transformPositionVector.x * 1000f) / 1000f;
+            thisGlobalUser.device_User_KeyBoard_Mouse_Input.inputCache.pos[1] = Mathf.Round(transformPositionVector.y * 1000f) / 1000f;
+            thisGlobalUser.device_User_KeyBoard_Mouse_Input.inputCache.pos[2] = Mathf.Round(transformPositionVector.z * 1000f) / 1000f;
         }
 
         public void Add_Current_Emittable_Transform_Rotation_Packet(Vector3 transformRotationVector)
