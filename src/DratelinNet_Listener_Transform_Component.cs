@@ -149,9 +149,9 @@ public class DratelinNet_Listener_Transform_Component : MonoBehaviour
         DratelinNet_UDP_GlobalUserInput_Packet packet = thisEntity.thisGlobalUser._Network_Manager.DeviceUser_Shadow_Plays.Peek().inputs.Peek();
         Vector3 posData = new Vector3(packet.pos[0], packet.pos[1], packet.pos[2]);
         Vector3 rotData = new Vector3(packet.rot[0], packet.rot[1], packet.rot[2]);
-        thisEntity.thisGlobalUser.transform.position = new Vector3(posData[0], posData[1], posData[2]);
+        thisEntity.thisGlobalUser.transform.position = posData;
         thisEntity.thisGlobalUser.device_User_CharacterController_Free_Movement._Animate();
-        thisEntity.thisGlobalUser.transform.eulerAngles = new Vector3(rotData[0], rotData[1], rotData[2]);
+        thisEntity.thisGlobalUser.transform.eulerAngles = rotData;
     }
 
     /// <summary>
